@@ -25,19 +25,15 @@ namespace PriteFen.WWWQuickCheck.Tests
                 listener.Start();
                 new Thread(() =>
                 {
-                    try
+                    while (true)
                     {
-                        while (true)
-                        {
-                            HttpListenerContext context = listener.GetContext();
-                            context.Response.StatusCode = context.Request.Url.AbsolutePath == "/ok" ? 200 : 404;
-                            context.Response.Close();
-                        }
+                        HttpListenerContext context = listener.GetContext();
+                        context.Response.StatusCode = context.Request.Url.AbsolutePath == "/ok" ? 200 : 404;
+                        context.Response.Close();
                     }
-                    catch (Exception) { }
                 }) { IsBackground = true }.Start();
 
-                string entry = Assert.Single(RunService("<Checks CheckMinutes=\"1\"><Check Url=\"" + site + "ok\"/><Check Url=\"" + site + "missing\"/></Checks>"));
+                string entry = Assert.Single(RunService("<Checks><Check Url=\"" + site + "ok\"/><Check Url=\"" + site + "missing\"/></Checks>"));
                 Assert.Contains(site + "missing", entry);
                 Assert.DoesNotContain(site + "ok", entry);
             }
@@ -57,14 +53,13 @@ namespace PriteFen.WWWQuickCheck.Tests
         private static string[] RunService(string configuration)
         {
             string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
-            string lockFile = Path.Combine(dir, "lock");
-            string logDir = Path.Combine(dir, "log", "Application");
+            string logDir = Path.Combine(dir, "Application");
             Directory.CreateDirectory(dir);
             File.Copy(typeof(Checks).Assembly.Location, Path.Combine(dir, "WWWQuickCheck.exe"));
             File.WriteAllText(Path.Combine(dir, "Configuration.xml"), configuration);
 
-            ProcessStartInfo psi = new ProcessStartInfo("mono-service", "-l:" + lockFile + " -d:" + dir + " WWWQuickCheck.exe") { UseShellExecute = false };
-            psi.EnvironmentVariables["MONO_EVENTLOG_TYPE"] = "local:" + Path.Combine(dir, "log");
+            ProcessStartInfo psi = new ProcessStartInfo("mono-service", "-l:" + dir + "/lock -d:" + dir + " WWWQuickCheck.exe") { UseShellExecute = false };
+            psi.EnvironmentVariables["MONO_EVENTLOG_TYPE"] = "local:" + dir;
             Process.Start(psi).WaitForExit();
             for (int i = 0; i < 300 && !(Directory.Exists(logDir) && Directory.GetFiles(logDir, "*.log").Any()); i++)
             {
@@ -72,9 +67,9 @@ namespace PriteFen.WWWQuickCheck.Tests
             }
             Thread.Sleep(1000);
             // A service whose start failed has exited and left no lock file.
-            if (File.Exists(lockFile))
+            if (File.Exists(dir + "/lock"))
             {
-                Process.Start("kill", File.ReadAllText(lockFile).Trim()).WaitForExit();
+                Process.Start("kill", File.ReadAllText(dir + "/lock")).WaitForExit();
             }
             return Directory.GetFiles(logDir, "*.log").Select(File.ReadAllText).ToArray();
         }

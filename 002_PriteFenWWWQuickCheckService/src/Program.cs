@@ -13,9 +13,8 @@ namespace PriteFen.WWWQuickCheck.Service
         public static void Main(string[] args)
         {
             string exePath = Assembly.GetExecutingAssembly().Location;
-            string command = args.Length > 0 ? args[0] : null;
 
-            switch (command)
+            switch (args.Length > 0 ? args[0] : null)
             {
                 case "Install":
                     ManagedInstallerClass.InstallHelper(new string[] { exePath });

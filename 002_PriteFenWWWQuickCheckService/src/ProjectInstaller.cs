@@ -14,7 +14,7 @@ namespace PriteFen.WWWQuickCheck.Service
         public ProjectInstaller()
         {
             Installers.Add(new ServiceProcessInstaller { Account = ServiceAccount.LocalSystem });
-            Installers.Add(new ServiceInstaller { ServiceName = BaseApp.ApplicationTitle, StartType = ServiceStartMode.Automatic });
+            Installers.Add(new ServiceInstaller { ServiceName = BaseApp.ApplicationTitle });
         }
     }
 }
