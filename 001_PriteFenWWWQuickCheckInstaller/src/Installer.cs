@@ -113,10 +113,12 @@ namespace PriteFen.WWWQuickCheck.Installer
             psi.WorkingDirectory = Path.GetDirectoryName(path);
             psi.WindowStyle = ProcessWindowStyle.Hidden;
 
-            Process p = Process.Start(psi);
-            // Blocking here makes each command finish before the next starts; the exit code is not
-            // checked.
-            p.WaitForExit();
+            using (Process p = Process.Start(psi))
+            {
+                // Blocking here makes each command finish before the next starts; the exit code is not
+                // checked.
+                p.WaitForExit();
+            }
         }
 
         private string GetExePath(string basePath)
